@@ -125,9 +125,8 @@ public class AudioManager : Node
         }
         else
         {
-            // Fade-in always starts from -80 dB, the usual silence floor, and uses fadeOutDuration
-            // rather than fadeInDuration.
-            tween.InterpolateProperty(player, new NodePath("volume_db"), -80, volume_db, fadeOutDuration, Tween.TransitionType.Sine);
+            // Fade-in always starts from -80 dB, the usual silence floor.
+            tween.InterpolateProperty(player, new NodePath("volume_db"), -80, volume_db, fadeInDuration, Tween.TransitionType.Sine);
             player.Play();
         }
         tween.Start();

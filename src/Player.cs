@@ -112,9 +112,9 @@ public class Player : KinematicBody {
         }
 
         // Shakes the ghost by up to 0.008 units per axis each physics frame; Next's upper bound is
-        // exclusive, so steps run from -9 to 8 thousandths.
+        // exclusive, so steps run from -8 to 8 thousandths.
         if (doGhostAttack) {
-            ghostArmature.Translation += new Vector3(random.Next(-9, 9) * 0.001f, random.Next(-9, 9) * 0.001f, 0);
+            ghostArmature.Translation += new Vector3(random.Next(-8, 9) * 0.001f, random.Next(-8, 9) * 0.001f, 0);
         }
     }
 
@@ -188,12 +188,10 @@ public class Player : KinematicBody {
         var temp_accel = 0f;
         var target = new Vector3();
 
-        // Sprint input is read but the speed always stays at walkSpeed.
-        bool sprinting = Input.IsActionPressed("sprint");
-        temp_accel = walkSpeed;
+        this.sprinting = Input.IsActionPressed("sprint") && canSprint();
+        temp_accel = this.sprinting ? sprintSpeed : walkSpeed;
 
         camera.Fov = Mathf.Lerp(camera.Fov, fov, delta * 8);
-        this.sprinting = false;
 
         // acclarate speed in direction of movement
         var temp_vel = velocity;
