@@ -52,7 +52,7 @@ public class Host
         {
             command = parse(words);
         }
-        catch (Exception e) when (e is InvalidOperationException || e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException)
+        catch (Exception e) // parse only looks names and numbers up: no game code runs in it
         {
             Console.Error.WriteLine(line + ": " + e.Message);
             return;
@@ -68,9 +68,9 @@ public class Host
                 var button = Tree.CurrentScene.GetNode<Button>(words[1]);
                 return () => { button.EmitSignal("pressed"); run(0); };
             case "press":
-                return hold(words[1], 0);
+                return hold(words[1..2], 0);
             case "hold":
-                return hold(words[1], number(words[2]));
+                return hold(words[1..^1], number(words[^1]));
             case "mouse":
                 var motion = new InputEventMouseMotion { Relative = new Vector2(number(words[1]), number(words[2])) };
                 return () => { Input.ParseInputEvent(motion); run(0); };
@@ -89,13 +89,19 @@ public class Host
         throw new InvalidOperationException("no such command");
     }
 
-    Action hold(string action, float seconds)
+    /// <summary>The actions are down together for that long, then released.</summary>
+    Action hold(string[] held, float seconds)
     {
-        if (!actions.Contains(action))
+        if (held.Length == 0 || held.Except(actions).Any())
         {
             throw new InvalidOperationException("no such action");
         }
-        return () => { Input.ActionPress(action); run(seconds); Input.ActionRelease(action); };
+        return () =>
+        {
+            Array.ForEach(held, Input.ActionPress);
+            run(seconds);
+            Array.ForEach(held, Input.ActionRelease);
+        };
     }
 
     /// <summary>Runs frames for that long, at least one, until the game quits.</summary>

@@ -14,7 +14,7 @@ namespace Godot
 
     public static class Input
     {
-        public enum MouseMode { Visible, Hidden, Captured, Confined }
+        public enum MouseMode { Visible, Captured }
 
         private static readonly HashSet<string> pressed = new HashSet<string>();
         private static readonly HashSet<string> justPressed = new HashSet<string>();
