@@ -10,14 +10,7 @@ namespace Godot
         public bool Visible
         {
             get => visible;
-            set
-            {
-                if (visible != value)
-                {
-                    visible = value;
-                    GD.Trace(this, value ? "shown" : "hidden");
-                }
-            }
+            set => GD.TraceVisible(this, ref visible, value);
         }
 
         public void Show() => Visible = true;

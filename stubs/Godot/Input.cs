@@ -89,5 +89,15 @@ namespace Godot
         internal static void Trace(string line) => Console.WriteLine($"[{SceneTree.Current?.Time ?? 0,7:F2}] {line}");
 
         internal static void Trace(Node node, string what) => Trace(node.TracePath() + " " + what);
+
+        /// <summary>Sets a node's visibility; a change is traced.</summary>
+        internal static void TraceVisible(Node node, ref bool visible, bool value)
+        {
+            if (visible != value)
+            {
+                visible = value;
+                Trace(node, value ? "shown" : "hidden");
+            }
+        }
     }
 }
