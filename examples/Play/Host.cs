@@ -7,7 +7,7 @@ using Godot;
 
 public class Host
 {
-    public const string StartScene = "res://scenes/screen/StartScreen.tscn";
+    const string startScene = "res://scenes/screen/StartScreen.tscn";
     const float frameTime = 1f / 60;
     static readonly string[] actions = { "forward", "backward", "left", "right", "sprint", "interact", "advanceDialog", "debug", "escape", "fullscreen" };
 
@@ -15,7 +15,7 @@ public class Host
 
     public Host()
     {
-        Tree.SceneBuilders[StartScene] = () => make<StartScreen>("StartScreen", make<Button>("StartButton"), make<Button>("ExitButton"));
+        Tree.SceneBuilders[startScene] = () => make<StartScreen>("StartScreen", make<Button>("StartButton"), make<Button>("ExitButton"));
         Tree.SceneBuilders["res://scenes/screen/Screen.tscn"] = () => make<Screen>("Screen", bedroom(), ui());
         Tree.SceneBuilders["res://scenes/screen/EndScreen.tscn"] = () => make<EndScreen>("EndScreen",
             make<RichTextLabel>("TextLabelNotesFound"), make<RichTextLabel>("TextLabelNotes"), make<RichTextLabel>("TextLabelPassword"),
@@ -24,7 +24,7 @@ public class Host
         Tree.Root.AddChild(make<StoryState>("StoryState"));
         Tree.Root.AddChild(make<AudioManager>("AudioManager"));
         Tree.Root.AddChild(make<UiManager>("UiManager"));
-        Tree.ChangeScene(StartScene);
+        Tree.ChangeScene(startScene);
         Tree.Frame(frameTime);
     }
 
@@ -75,7 +75,7 @@ public class Host
                 var motion = new InputEventMouseMotion { Relative = new Vector2(number(words[1]), number(words[2])) };
                 return () => { Input.ParseInputEvent(motion); run(0); };
             case "look":
-                var ray = bedroom("Player/Head/RayCast") as RayCast;
+                var ray = (RayCast)bedroom("Player/Head/RayCast");
                 var area = words.Length > 1 ? areaOf(bedroom(words[1])) : null;
                 return () => { ray.AimedCollider = area; run(0); };
             case "enter":
