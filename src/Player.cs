@@ -122,8 +122,8 @@ public class Player : KinematicBody {
     /// Mouse motion is dropped while paused, so the view cannot turn during scripted beats.
     /// </summary>
     public override void _Input(InputEvent @event) {
-        if (@event is InputEventMouseMotion && !storyState.playerPaused) {
-            mouseAxis = ((InputEventMouseMotion)@event).Relative;
+        if (@event is InputEventMouseMotion mouseMotion && !storyState.playerPaused) {
+            mouseAxis = mouseMotion.Relative;
             cameraRotation();
         }
     }
@@ -137,26 +137,26 @@ public class Player : KinematicBody {
         var aim = GlobalTransform.basis;
 
         if (storyState.playerCanWalk) {
-            var walkNoisePlayer = false;
+            var playWalkNoise = false;
             if (moveAxis.x >= 0.5f) {
                 direction -= aim.z;
-                walkNoisePlayer = true;
+                playWalkNoise = true;
             }
             if (moveAxis.x <= -0.5f) {
                 direction += aim.z;
-                walkNoisePlayer = true;
+                playWalkNoise = true;
             }
             if (moveAxis.y <= -0.5f) {
                 direction -= aim.x;
-                walkNoisePlayer = true;
+                playWalkNoise = true;
             }
             if (moveAxis.y >= 0.5f) {
                 direction += aim.x;
-                walkNoisePlayer = true;
+                playWalkNoise = true;
             }
             // A footstep plays at most every 0.7 seconds while any move key is held, chosen 50/50
             // between two sounds.
-            if (walkNoisePlayer && walkTimer <= 0) {
+            if (playWalkNoise && walkTimer <= 0) {
                 walkTimer = .7f;
                 if (random.Next(0, 100) < 50) {
                     audioManager.play("walk1");
@@ -185,22 +185,19 @@ public class Player : KinematicBody {
         // handle gravity
         velocity.y -= gravity * delta;
 
-        var temp_accel = 0f;
-        var target = new Vector3();
-
         this.sprinting = Input.IsActionPressed("sprint") && canSprint();
-        temp_accel = this.sprinting ? sprintSpeed : walkSpeed;
+        var speed = this.sprinting ? sprintSpeed : walkSpeed;
 
         camera.Fov = Mathf.Lerp(camera.Fov, fov, delta * 8);
 
-        // acclarate speed in direction of movement
-        var temp_vel = velocity;
-        temp_vel.y = 0;
-        target = direction * temp_accel;
+        // accelerate speed in direction of movement
+        var horizontalVelocity = velocity;
+        horizontalVelocity.y = 0;
+        var target = direction * speed;
 
         float decel;
         // Moving with the current velocity eases in at 8; turning or stopping brakes harder at 15.
-        if (direction.Dot(temp_vel) > 0) {
+        if (direction.Dot(horizontalVelocity) > 0) {
             decel = acceleration;
         } else {
             decel = deacceleration;
@@ -211,10 +208,10 @@ public class Player : KinematicBody {
         }
 
         // interpolate
-        temp_vel = temp_vel.LinearInterpolate(target, decel * delta);
+        horizontalVelocity = horizontalVelocity.LinearInterpolate(target, decel * delta);
 
-        velocity.x = temp_vel.x;
-        velocity.z = temp_vel.z;
+        velocity.x = horizontalVelocity.x;
+        velocity.z = horizontalVelocity.z;
 
         // stop when below threshold
         if (direction.Dot(velocity) == 0) {
@@ -288,9 +285,9 @@ public class Player : KinematicBody {
 
 
             // rotate only between -90 and 90 degrees
-            var temp_rot = head.RotationDegrees;
-            temp_rot.x = Mathf.Clamp(temp_rot.x, -90, 90);
-            head.RotationDegrees = temp_rot;
+            var headRotation = head.RotationDegrees;
+            headRotation.x = Mathf.Clamp(headRotation.x, -90, 90);
+            head.RotationDegrees = headRotation;
         }
     }
 
@@ -302,9 +299,9 @@ public class Player : KinematicBody {
     /// The Interactable must be the direct parent of the collider the ray hits.
     /// </summary>
     private void handleLookRayCast() {
-        if (rayCast.IsColliding() && (rayCast.GetCollider()) is Node) {
+        if (rayCast.IsColliding() && rayCast.GetCollider() is Node collider) {
             try {
-                var interactable = ((Node)rayCast.GetCollider()).GetParentOrNull<Interactable>();
+                var interactable = collider.GetParentOrNull<Interactable>();
                 if (interactable != null) {
                     interactable.onView();
 
