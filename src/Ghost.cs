@@ -30,18 +30,18 @@ public class Ghost : KinematicBody
 			{
 				attackTimer += delta;
 				LookAt(storyState.getState().bedroom.player.GlobalTransform.origin, Vector3.Up);
-				var pDist = GlobalTransform.origin.DistanceTo(storyState.getState().bedroom.player.GlobalTransform.origin);
+				var playerDistance = GlobalTransform.origin.DistanceTo(storyState.getState().bedroom.player.GlobalTransform.origin);
 				// Speed only grows while attacking; it is never reset.
 				speed += .005f;
 				// Within 15 units it gains 10 per physics frame until it reaches 20, e.g. 0.1
 				// becomes 10.1 then 20.1.
-				if (pDist < 15 && speed < 20)
+				if (playerDistance < 15 && speed < 20)
 				{
 					speed += 10;
 				}
 				// Moves along -Z, the facing LookAt sets. It stops after 3 seconds even if still
 				// far away.
-				if (pDist > 3 && attackTimer <= 3)
+				if (playerDistance > 3 && attackTimer <= 3)
 				{
 					GlobalTransform = new Transform(GlobalTransform.basis, (GlobalTransform.origin + (GlobalTransform.basis.z.Normalized() * -1 * speed * delta)));
 				}
