@@ -39,7 +39,7 @@ public class Bedroom : Spatial
 
         // Connected before fields are set; storyChanged is safe only because no signal fires
         // during _Ready.
-        GetNode<StoryState>("/root/StoryState").Connect("storyChanged", this, "storyChanged"); ;
+        GetNode<StoryState>("/root/StoryState").Connect("storyChanged", this, "storyChanged");
         player = GetNode<Player>("./Player");
         rain = GetNode<Spatial>("./Rain");
         diskman = GetNode<Spatial>("./Diskman");

@@ -20,7 +20,7 @@ public class EndScreen : Control
 		}
 
 		var notesConclusionLabel = GetNode<RichTextLabel>("./TextLabelNotes");
-		notesConclusionLabel.Text = "" + note;
+		notesConclusionLabel.Text = note;
 
 
 		GetNode<RichTextLabel>("./TextLabelPassword").Hide();
